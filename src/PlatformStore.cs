@@ -1,0 +1,9 @@
+/// <summary>
+/// Identifies the store a build sells through; each member names one storefront.
+/// </summary>
+public enum PlatformStore {
+    Apple,
+    Google,
+    Amazon,
+    Clevertouch
+}
