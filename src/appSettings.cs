@@ -70,6 +70,7 @@ public class appSettings : MonoBehaviour {
         pickTextLanguage();
         
         logHistory();
+        checkUserOptions();
 
         PlayerPrefs.SetInt("menuFirstTimeRun", 1);
 
@@ -141,16 +142,16 @@ public class appSettings : MonoBehaviour {
             int p1 = PlayerPrefs.GetInt("userVegan");
             if (p1 == 0)
             {
-                setUserVegan(false);
+                userVegan = false;
             }
             else
             {
-                setUserVegan(true);
+                userVegan = true;
             }
         }
         else
         {
-            setUserVegan(false);
+            userVegan = false;
         }
         
         if (PlayerPrefs.HasKey("userVegetarian"))

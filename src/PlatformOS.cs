@@ -1,0 +1,6 @@
+/// <summary>
+/// Identifies the operating system a build runs on.
+/// </summary>
+public enum PlatformOS {
+    Android
+}
