@@ -137,15 +137,15 @@ public class crossPromo : MonoBehaviour {
     }
 
     public bool getIsShowingGate() {
-        return false;
+        return parentGateShowing;
     }
 
     public bool getIsShowingUrl() {
-        return false;
+        return urlOpen;
     }
 
     public bool getShouldSwipeLeft() {
-        return false;
+        return parentGate.Instance.getShouldSwipeLeft();
     }
 
     public void closeUrl() {
