@@ -43,9 +43,12 @@ public class UniWebView : MonoBehaviour
 	public delegate void PageErrorReceivedDelegate(UniWebView webView, int errorCode, string errorMessage);
 	public delegate void MessageReceivedDelegate(UniWebView webView, UniWebViewMessage message);
 
+	// No page is fetched, so none finishes loading or fails: these two are never raised.
+#pragma warning disable CS0067
 	public event PageFinishedDelegate OnPageFinished;
-	public event ShouldCloseDelegate OnShouldClose;
 	public event PageErrorReceivedDelegate OnPageErrorReceived;
+#pragma warning restore CS0067
+	public event ShouldCloseDelegate OnShouldClose;
 	public event MessageReceivedDelegate OnMessageReceived;
 
 	static UniWebView shown;

@@ -449,7 +449,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(flags))
 				{
-					if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+					if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
 						&& !typeof(Delegate).IsAssignableFrom(f.FieldType))
 					{
 						yield return f;
