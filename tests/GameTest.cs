@@ -70,7 +70,7 @@ public abstract class GameTest : IDisposable
 
 	protected static bool Shown(string name) => GameObject.Find(name) != null;
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		string text = Output;
 		Engine.Out = Console.Out;
