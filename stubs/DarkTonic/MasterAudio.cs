@@ -99,9 +99,9 @@ namespace DarkTonic.MasterAudio
 			Play(sType, volumePercentage);
 		}
 
-		public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1)
+		public static PlaySoundResult PlaySound(string sType)
 		{
-			return new PlaySoundResult { SoundPlayed = true, ActingVariation = Play(sType, volumePercentage) };
+			return new PlaySoundResult { SoundPlayed = true, ActingVariation = Play(sType, 1) };
 		}
 
 		/// <summary>

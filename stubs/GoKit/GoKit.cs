@@ -7,30 +7,26 @@ using UnityEngine;
 
 public enum GoShakeType
 {
-	Position,
-	Scale,
-	Eulers
+	Position
 }
 
 public static class GoKitTweenExtensions
 {
-	public static void positionTo(this Transform self, float duration, Vector3 endValue, bool isRelative = false)
+	public static void positionTo(this Transform self, float duration, Vector3 endValue)
 	{
 		Vector3 start = self.position;
-		Vector3 end = isRelative ? start + endValue : endValue;
-		GoTweens.Add(self, "position", duration, t => self.position = Vector3.Lerp(start, end, t));
+		GoTweens.Add(self, "position", duration, t => self.position = Vector3.Lerp(start, endValue, t));
 	}
 
-	public static void scaleTo(this Transform self, float duration, float endValue, bool isRelative = false)
+	public static void scaleTo(this Transform self, float duration, float endValue)
 	{
-		self.scaleTo(duration, new Vector3(endValue, endValue, endValue), isRelative);
+		self.scaleTo(duration, new Vector3(endValue, endValue, endValue));
 	}
 
-	public static void scaleTo(this Transform self, float duration, Vector3 endValue, bool isRelative = false)
+	public static void scaleTo(this Transform self, float duration, Vector3 endValue)
 	{
 		Vector3 start = self.localScale;
-		Vector3 end = isRelative ? start + endValue : endValue;
-		GoTweens.Add(self, "scale", duration, t => self.localScale = Vector3.Lerp(start, end, t));
+		GoTweens.Add(self, "scale", duration, t => self.localScale = Vector3.Lerp(start, endValue, t));
 	}
 
 	/// <summary>
@@ -45,35 +41,24 @@ public static class GoKitTweenExtensions
 	}
 
 	/// <summary>
-	/// Jiggles the property by up to the amount on every frameMod-th frame, and puts it back at the end.
+	/// Jiggles the position by up to the amount on every frameMod-th frame, and puts it back at the end.
 	/// </summary>
-	public static void shake(this Transform self, float duration, Vector3 shakeMagnitude, GoShakeType shakeType = GoShakeType.Position, int frameMod = 1, bool useLocalProperties = false)
+	public static void shake(this Transform self, float duration, Vector3 shakeMagnitude, GoShakeType shakeType, int frameMod, bool useLocalProperties)
 	{
-		Func<Vector3> get;
-		Action<Vector3> set;
-		if (shakeType == GoShakeType.Scale)
+		Vector3 origin = useLocalProperties ? self.localPosition : self.position;
+		Action<Vector3> set = p =>
 		{
-			get = () => self.localScale;
-			set = v => self.localScale = v;
-		}
-		else if (shakeType == GoShakeType.Eulers)
-		{
-			get = () => self.localEulerAngles;
-			set = v => self.localEulerAngles = v;
-		}
-		else if (useLocalProperties)
-		{
-			get = () => self.localPosition;
-			set = v => self.localPosition = v;
-		}
-		else
-		{
-			get = () => self.position;
-			set = v => self.position = v;
-		}
-		Vector3 origin = get();
+			if (useLocalProperties)
+			{
+				self.localPosition = p;
+			}
+			else
+			{
+				self.position = p;
+			}
+		};
 		int frames = 0;
-		GoTweens.Add(self, "shake" + shakeType, duration, t =>
+		GoTweens.Add(self, "shake", duration, t =>
 		{
 			if (t >= 1)
 			{

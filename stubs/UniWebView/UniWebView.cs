@@ -7,19 +7,15 @@ using UnityEngine;
 
 public class UniWebViewMessage
 {
-	public string RawMessage { get; }
-	public string Scheme { get; }
 	public string Path { get; }
 	public Dictionary<string, string> Args { get; } = new Dictionary<string, string>();
 
 	/// <summary>
-	/// "britevioapp://googleplay?data=x" gives Scheme "britevioapp", Path "googleplay" and Args data=x.
+	/// "britevioapp://googleplay?data=x" gives Path "googleplay" and Args data=x.
 	/// </summary>
 	public UniWebViewMessage(string rawMessage)
 	{
-		RawMessage = rawMessage;
 		int schemeEnd = rawMessage.IndexOf("://", StringComparison.Ordinal);
-		Scheme = rawMessage.Substring(0, schemeEnd);
 		string rest = rawMessage.Substring(schemeEnd + 3);
 		int query = rest.IndexOf('?');
 		Path = Uri.UnescapeDataString(query < 0 ? rest : rest.Substring(0, query));

@@ -16,7 +16,7 @@ namespace UnityEngine
 		/// The first active camera tagged "MainCamera".
 		/// </summary>
 		public static Camera main => Engine.components.OfType<Camera>()
-			.FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera"));
+			.FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.gameObject.CompareTag("MainCamera"));
 
 		float UnitsPerPixel => 2 * orthographicSize / Screen.height;
 

@@ -80,8 +80,6 @@ namespace UnityEngine
 			Engine.Attach(this, new Transform());
 		}
 
-		public GameObject() : this("New Game Object") { }
-
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
@@ -147,16 +145,8 @@ namespace UnityEngine
 		public GameObject gameObject => owner;
 		public Transform transform => owner.transform;
 		public override string name { get => owner.name; set => owner.name = value; }
-		public string tag { get => owner.tag; set => owner.tag = value; }
-
-		public bool CompareTag(string t) => owner.CompareTag(t);
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public T[] GetComponents<T>() => owner.GetComponents<T>();
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			owner.SendMessage(methodName, value, options);
-		}
 
 		/// <summary>
 		/// This object first, then each parent up to the root.

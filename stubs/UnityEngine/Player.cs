@@ -196,17 +196,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// No clips are animated: Play only marks the animation as playing.
+	/// There are no animation clips here: Play starts nothing.
 	/// </summary>
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-
-		public bool Play()
-		{
-			isPlaying = true;
-			return true;
-		}
+		public bool Play() => true;
 	}
 
 	public sealed class AsyncOperation : YieldInstruction
