@@ -96,6 +96,8 @@ public class MenuTests : GameTest
 	{
 		StartMenuOnline();
 		Transform gate = Find("parentGate").transform;
+		float shaken = 0;
+		Engine.AfterUpdate += () => shaken = System.Math.Max(shaken, gate.position.magnitude);
 
 		host.Tap("forParents");
 		Assert.True(gate.Find("pg_header").gameObject.activeSelf);
@@ -104,6 +106,8 @@ public class MenuTests : GameTest
 		host.Tap("pg_header");
 		Assert.Contains("sound ui_error", TakeOutput());
 		host.Wait(1);
+		Assert.True(shaken > 0);
+		Assert.Equal(Vector3.zero, gate.position);
 		Assert.False(gate.Find("pg_header").gameObject.activeSelf);
 		Assert.True(Shown("play"));
 
