@@ -22,7 +22,8 @@ namespace DarkTonic.MasterAudio
 	}
 
 	/// <summary>
-	/// Lives on a hidden object kept across scenes, which plays delayed sounds when they are due.
+	/// Lives on a hidden object kept across scenes, which runs the fades and plays delayed sounds
+	/// when they are due.
 	/// </summary>
 	public class MasterAudio : MonoBehaviour
 	{
@@ -37,6 +38,7 @@ namespace DarkTonic.MasterAudio
 
 		readonly Dictionary<string, SoundGroup> groups = new Dictionary<string, SoundGroup>();
 		readonly List<(float due, string name, float volume)> delayed = new List<(float, string, float)>();
+		readonly List<(string name, float from, float to, float start, float duration, Action done)> fades = new List<(string, float, float, float, float, Action)>();
 		float masterVolume = 1;
 
 		static MasterAudio Instance
@@ -105,19 +107,44 @@ namespace DarkTonic.MasterAudio
 		}
 
 		/// <summary>
-		/// There is no sound to fade: the group takes the new volume at once.
+		/// The group's volume goes linearly to the new one over the fade time; a new fade of the group
+		/// replaces the one running.
 		/// </summary>
-		public static void FadeSoundGroupToVolume(string sType, float newVolume, float fadeTime, Action completionCallback = null, bool willStopAfterFade = false, bool willResetVolumeAfterFade = false)
+		static void Fade(string sType, float newVolume, float fadeTime, Action done)
 		{
-			SetGroupVolume(sType, newVolume);
-			if (willStopAfterFade)
-			{
-				StopAllOfSound(sType);
-			}
-			completionCallback?.Invoke();
+			Instance.fades.RemoveAll(f => f.name == sType);
+			Instance.fades.Add((sType, Group(sType).volume, newVolume, Time.time, fadeTime, done));
 		}
 
-		public static void FadeOutAllOfSound(string sType, float fadeTime) => StopAllOfSound(sType);
+		public static void FadeSoundGroupToVolume(string sType, float newVolume, float fadeTime, Action completionCallback = null, bool willStopAfterFade = false, bool willResetVolumeAfterFade = false)
+		{
+			float from = Group(sType).volume;
+			Fade(sType, newVolume, fadeTime, () =>
+			{
+				if (willStopAfterFade)
+				{
+					StopAllOfSound(sType);
+				}
+				if (willResetVolumeAfterFade)
+				{
+					Group(sType).volume = from;
+				}
+				completionCallback?.Invoke();
+			});
+		}
+
+		/// <summary>
+		/// The group's sounds fade out and stop; the group keeps its volume for the next sound.
+		/// </summary>
+		public static void FadeOutAllOfSound(string sType, float fadeTime)
+		{
+			float from = Group(sType).volume;
+			Fade(sType, 0, fadeTime, () =>
+			{
+				StopAllOfSound(sType);
+				Group(sType).volume = from;
+			});
+		}
 
 		public static void SetGroupVolume(string sType, float volumeLevel) => Group(sType).volume = volumeLevel;
 
@@ -157,6 +184,16 @@ namespace DarkTonic.MasterAudio
 
 		void Update()
 		{
+			foreach ((string name, float from, float to, float start, float duration, Action done) fade in fades.ToArray())
+			{
+				float t = fade.duration > 0 ? Mathf.Clamp((Time.time - fade.start) / fade.duration, 0, 1) : 1;
+				Group(fade.name).volume = fade.from + (fade.to - fade.from) * t;
+				if (t >= 1)
+				{
+					fades.Remove(fade);
+					fade.done();
+				}
+			}
 			for (int i = 0; i < delayed.Count; i++)
 			{
 				if (delayed[i].due <= Time.time)
