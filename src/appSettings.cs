@@ -89,7 +89,7 @@ public class appSettings : MonoBehaviour {
         }
         catch (Exception)
         {
-            return "Error";
+            return "en";
         }
     }
 

@@ -77,6 +77,7 @@ public class buildController : MonoBehaviour
         if (Instance != null && Instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         Instance = this;
@@ -321,11 +322,11 @@ public class buildController : MonoBehaviour
     {
 
 
-        // Only a firework spawned since the last slot pick gets destroyed on cancel. A stored one
-        // stays as it is.
+        // Only a firework spawned since the last slot pick goes back to the pool on cancel. A stored
+        // one stays as it is.
         if (isChangingFirework)
         {
-            Destroy(fireworkStorageTransform[currentStorageSlot].gameObject);
+            PoolBoss.Despawn(fireworkStorageTransform[currentStorageSlot], false);
             fireworkStorageScript[currentStorageSlot] = null;
             fireworkStorageTransform[currentStorageSlot] = null;
             fireworkStorageWhichNumber[currentStorageSlot] = 0;

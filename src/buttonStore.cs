@@ -35,7 +35,7 @@ public class buttonStore : MonoBehaviour
 	{
         
         myFireworkTransform = fireworkin;
-        myFirework = myFireworkTransform.GetComponent<fireworkObject>();
+        myFirework = myFireworkTransform ? myFireworkTransform.GetComponent<fireworkObject>() : null;
 
 
         if (myFireworkTransform)

@@ -122,6 +122,7 @@ public class crossPromo : MonoBehaviour {
         hideParentGateSuccess();
         if(toOpenUrlOutsideWebview) {
             Application.OpenURL(urlToOpen);
+            showButtonsMenu();
         }else{
             if(myWebView) {
                 myWebView.openWebView(urlToOpen);

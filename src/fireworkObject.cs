@@ -96,8 +96,12 @@ public class fireworkObject : MonoBehaviour
 
         }
 
-        // White leaves haveSetColCap unchanged, so resetting colours here does not count as the
-        // player colouring the cap.
+        // A copy from the pool starts uncoloured and with no pattern, as a new one does; white
+        // sets no flag below.
+        haveSetColBody = false;
+        haveSetColCap = false;
+        haveSetColPattern = false;
+        patternNumber = 0;
         colCap = Color.white;
         setCap(colCap, whichCap);
         setBodyColour(Color.white);

@@ -81,8 +81,9 @@ public class fireworksParticle : MonoBehaviour {
 	public void Clear() {
 
 		// change colours back to black
-		colourBody = Color.black;
-		colourPattern = Color.black;
+		setColourBody(Color.black);
+		setColourPattern(Color.black);
+		setColourCap(Color.black);
 		
 		// and set inactive
 		DarkTonic.CoreGameKit.PoolBoss.Despawn(myTransform, false);

@@ -378,12 +378,12 @@ public class inputGame : MonoBehaviour {
 					}
 				}
 				
-				// This runs inside the loop, so after the first match touchableUp is called again
-				// for every later hit in the array.
+				// The first match is handled once, and the later hits are left alone.
 				if (succeeded) {
 					// do whatever needs to be done with the colliders
 
 					processInput.touchableUp(touchHitArray[iItem].transform);
+					break;
 
 				} else {
 					// did not find item in raycast

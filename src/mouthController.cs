@@ -202,10 +202,9 @@ public class mouthController : MonoBehaviour
 
     void chew()
     {
-        // isEating is set even when the chew clip was refused. Update clears it whenever the state
-        // is Idle.
+        // isEating is only set when the chew clip plays, so a refused chew emits no particles.
         doChew();
-        isEating = true;
+        isEating = myMouthState == mouthState.Chew;
     }
 
     void burp()

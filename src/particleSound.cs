@@ -120,8 +120,8 @@ public class particleSound : MonoBehaviour
 		{
 			float tVol = Random.Range (crackleVolMin, crackleVolMax);
 			float tPitch = Random.Range (cracklePitchMin, cracklePitchMax);
-			crackleDelayTime = 0.5f;
-			soundManager.Instance.PlaySoundAndForget (crackleGroupName, tVol, tPitch, crackleDelayTime);
+			float tDelay = crackleDelayTime;
+			soundManager.Instance.PlaySoundAndForget (crackleGroupName, tVol, tPitch, tDelay);
 		}
 	}
 }

@@ -95,6 +95,12 @@ public class GameTests : GameTest
 	public void BuildingColoursTheFireworkAndTickStoresItOnItsStorageButton()
 	{
 		StartGame();
+		buildController live = buildController.Instance;
+		GameObject twin = new GameObject("buildController_twin");
+		twin.AddComponent<buildController>();
+		Assert.False(twin);
+		Assert.Same(live, buildController.Instance);
+
 		ChooseFirework(1, 1);
 		fireworkObject fw = BuildFirework.GetComponent<fireworkObject>();
 		Assert.True(Shown("colour_1") && Shown("colour_2") && Shown("pattern_1") && Shown("pattern_2"));
@@ -139,10 +145,13 @@ public class GameTests : GameTest
 
 		host.Tap("button_back");
 		host.Wait(1.5f);
-		Assert.False(building);
+		Assert.True(building && !building.gameObject.activeSelf);
 		Assert.Null(buildController.Instance.fireworkStorageScript[1]);
 		Assert.True(Shown("button_add_2"));
 		Assert.False(Shown("button_display"));
+
+		ChooseFirework(2, 3);
+		Assert.Same(building, buildController.Instance.fireworkStorageTransform[1]);
 	}
 
 	[Fact]
@@ -168,7 +177,8 @@ public class GameTests : GameTest
 	{
 		StartGame();
 		BuildAndStore();
-		Color body = buildController.Instance.fireworkStorageScript[0].colBody;
+		fireworkObject stored = buildController.Instance.fireworkStorageScript[0];
+		Color body = stored.colBody;
 		Transform onBoard = Find("spawn_1").transform.Find("firework1(Clone)");
 		Assert.Equal(body, onBoard.GetComponent<fireworkObject>().spriteBody.color);
 		Assert.True(Shown("button_display"));
@@ -185,6 +195,10 @@ public class GameTests : GameTest
 		Assert.Null(buildController.Instance.fireworkStorageScript[0]);
 		Assert.True(Shown("button_add_1"));
 		Assert.False(Shown("button_display"));
+
+		ChooseFirework(1, 1);
+		Assert.Same(stored, buildController.Instance.fireworkStorageScript[0]);
+		Assert.False(stored.haveSetColBody || stored.haveSetColPattern || stored.objPattern.activeSelf);
 	}
 
 	[Fact]
@@ -206,7 +220,10 @@ public class GameTests : GameTest
 		Assert.True(lid.GetComponent<tk2dSpriteAnimator>().IsPlaying("closed"));
 		host.Wait(1);
 		Assert.False(lid.activeSelf);
-		host.Wait(1);
+		host.Wait(0.8f);
+		Assert.Contains("sound explode", Output);
+		Assert.DoesNotContain("sound crackle", Output);
+		host.Wait(0.5f);
 		Assert.Matches("(?s)sound shoot.*sound explode.*sound crackle", Output);
 	}
 

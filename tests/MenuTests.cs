@@ -143,6 +143,7 @@ public class MenuTests : GameTest
 		host.Swipe(false);
 
 		Assert.Contains("open url " + store, Output);
+		Assert.True(Shown("play"));
 	}
 
 	[Fact]
