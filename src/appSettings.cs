@@ -199,7 +199,7 @@ public class appSettings : MonoBehaviour {
 
         if(PlayerPrefs.HasKey("appRuns")) {
             appRuns = PlayerPrefs.GetInt("appRuns");
-            appRuns = (appRuns + 1);
+            appRuns = appRuns + 1;
         }else{
             appRuns = 1;
         }

@@ -263,26 +263,26 @@ public class buildController : MonoBehaviour
         {
             // Type 0 spawns one of the first three prefabs picked by whichRocket. Types 1..3 use
             // prefabs 3..5, so fireworkPrefabs needs at least six entries.
-            fireworkStorageTransform[currentStorageSlot] = PoolBoss.SpawnInPool(fireworkPrefabs[(int)whichRocket], Vector3.zero, Quaternion.identity);
-            fireworkStorageWhichNumber[currentStorageSlot] = (int)whichRocket;
+            fireworkStorageTransform[currentStorageSlot] = PoolBoss.SpawnInPool(fireworkPrefabs[whichRocket], Vector3.zero, Quaternion.identity);
+            fireworkStorageWhichNumber[currentStorageSlot] = whichRocket;
         }
 
         if (currentFireworkType == 1)
         {
             fireworkStorageTransform[currentStorageSlot] = PoolBoss.SpawnInPool(fireworkPrefabs[3], Vector3.zero, Quaternion.identity);
-            fireworkStorageWhichNumber[currentStorageSlot] = (int)3;
+            fireworkStorageWhichNumber[currentStorageSlot] = 3;
         }
 
         if (currentFireworkType == 2)
         {
             fireworkStorageTransform[currentStorageSlot] = PoolBoss.SpawnInPool(fireworkPrefabs[4], Vector3.zero, Quaternion.identity);
-            fireworkStorageWhichNumber[currentStorageSlot] = (int)4;
+            fireworkStorageWhichNumber[currentStorageSlot] = 4;
         }
 
         if (currentFireworkType == 3)
         {
             fireworkStorageTransform[currentStorageSlot] = PoolBoss.SpawnInPool(fireworkPrefabs[5], Vector3.zero, Quaternion.identity);
-            fireworkStorageWhichNumber[currentStorageSlot] = (int)5;
+            fireworkStorageWhichNumber[currentStorageSlot] = 5;
         }
 
 

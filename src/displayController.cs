@@ -47,8 +47,7 @@ public class displayController : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        float timeNow;
-        timeNow = Time.timeSinceLevelLoad;
+        float timeNow = Time.timeSinceLevelLoad;
         for (int i = 0; i < nButtons; i++)
         {
             if (buttonDown[i])

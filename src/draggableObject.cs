@@ -76,15 +76,10 @@ public class draggableObject : MonoBehaviour
 
 		// Use the biggest collider in list for touch tolerance
 		var cols = GetComponents<CircleCollider2D>();
-		int count = 0;
-        foreach (CircleCollider2D currentCollider in cols)
-        {
-            count++;
-        }
 		int n = -1;
 		float biggestRadius = 0;
 		
-		for(int i = 0; i < count; i++)
+		for(int i = 0; i < cols.Length; i++)
 		{
 			float r = cols[i].radius;
 			if(r > biggestRadius)
@@ -146,9 +141,7 @@ public class draggableObject : MonoBehaviour
 		if(triggerDroppedOnPlayer)
 		{
 			float tSec = Time.timeSinceLevelLoad;
-			float myTime = 0;
-			
-				myTime = 0.3f;
+			float myTime = 0.3f;
 		
 			// The drop is applied 0.3 s later, while the piece tweens into the mouth and shrinks
 			// to zero. Only then is the firework updated and the piece hidden.
@@ -396,8 +389,7 @@ public class draggableObject : MonoBehaviour
 
     void checkOverCharacter(Collider2D other, bool result)
     {
-        string myTag = ("firework");
-        if (other.gameObject.CompareTag(myTag))
+        if (other.gameObject.CompareTag("firework"))
         {
             isOverCharacter = result;
         }
@@ -450,11 +442,9 @@ public class draggableObject : MonoBehaviour
 
 		Vector2 pushVel = new Vector2(pushORpull, 5);
 
-        ForceMode2D fm = ForceMode2D.Impulse;
-
         if (myRigidbody)
         {
-            myRigidbody.AddForce(pushVel, fm);
+            myRigidbody.AddForce(pushVel, ForceMode2D.Impulse);
         }
 	}
 	

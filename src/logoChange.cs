@@ -17,7 +17,7 @@ public class logoChange : MonoBehaviour
 		if (tLang == "en" || tLang == "fr" || tLang == "de" ||
 		    tLang == "es" || tLang == "it" ||
 			tLang == "ja" || tLang == "ru" || tLang == "zh-hans" ||
-			tLang == "zh-hant" || tLang == "zh-hant" || tLang == "pt" || tLang == "ko")
+			tLang == "zh-hant" || tLang == "pt" || tLang == "ko")
 		{
 			tSpriteName = "title_" + tLang;
 			

@@ -19,7 +19,7 @@ public class sceneController : MonoBehaviour
     void Start()
     {
         // Without a camera object, presses still set buttonType but no fade starts.
-        if ((cameraScene) != null)
+        if (cameraScene != null)
         {
             camAnimScript = cameraScene.GetComponent<cameraAnimator>();
         }
@@ -43,11 +43,11 @@ public class sceneController : MonoBehaviour
 
         buttonHomePressedOnce = false;
 
-        if ((buttonHome) != null)
+        if (buttonHome != null)
         {
             buttonHome.gameObject.SetActive(true);
         }
-        if ((buttonHomeTwo) != null)
+        if (buttonHomeTwo != null)
         {
             buttonHomeTwo.gameObject.SetActive(false);
         }
@@ -63,7 +63,7 @@ public class sceneController : MonoBehaviour
         if (sceneName == "sceneMenu")
         {
             buttonType = buttonClickedType.play;
-            if ((camAnimScript) != null)
+            if (camAnimScript != null)
             {
                 camAnimScript.setOverlayColour(Color.black);
                 camAnimScript.FadeOut(true);
@@ -83,7 +83,7 @@ public class sceneController : MonoBehaviour
             timePressedHome = Time.timeSinceLevelLoad;
 
             buttonType = buttonClickedType.home;
-            if ((camAnimScript) != null)
+            if (camAnimScript != null)
             {
                 camAnimScript.FadeOut(true);
             }
