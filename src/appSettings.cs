@@ -139,8 +139,8 @@ public class appSettings : MonoBehaviour {
         // checks to see if playerprefs are set
         if(PlayerPrefs.HasKey("userVegan"))
         {
-            int p1 = PlayerPrefs.GetInt("userVegan");
-            if (p1 == 0)
+            int storedValue = PlayerPrefs.GetInt("userVegan");
+            if (storedValue == 0)
             {
                 userVegan = false;
             }
@@ -156,8 +156,8 @@ public class appSettings : MonoBehaviour {
         
         if (PlayerPrefs.HasKey("userVegetarian"))
         {
-            int p1 = PlayerPrefs.GetInt("userVegetarian");
-            if (p1 == 0)
+            int storedValue = PlayerPrefs.GetInt("userVegetarian");
+            if (storedValue == 0)
             {
                 setUserVegetarian(false);
             }
@@ -173,18 +173,18 @@ public class appSettings : MonoBehaviour {
     }
     private void storeUserOptions()
     {
-        int p1 = 0;
-        int p2 = 0;
+        int veganValue = 0;
+        int vegetarianValue = 0;
         if (userVegan)
         {
-            p1 = 1;
+            veganValue = 1;
         }
         if(userVegetarian)
         {
-            p2 = 1;
+            vegetarianValue = 1;
         }
-        PlayerPrefs.SetInt("userVegan", p1);
-        PlayerPrefs.SetInt("userVegetarian", p2);
+        PlayerPrefs.SetInt("userVegan", veganValue);
+        PlayerPrefs.SetInt("userVegetarian", vegetarianValue);
     }
 
     private void logHistory() {

@@ -52,18 +52,18 @@ public class crossPromo : MonoBehaviour {
     void Update() {
 
         if(!parentGateShowing && !urlOpen) {
-            bool press = false;
+            bool checkNet = false;
             if(!doneFirstCheck) {
                 if(Time.timeSinceLevelLoad > 1.0f) {
-                    press = true;
+                    checkNet = true;
                     doneFirstCheck = true;
                 }
             }else{
                 if(Time.timeSinceLevelLoad - timeLastNetVerifiedCheck > 10.0f) {
-                    press = true;
+                    checkNet = true;
                 }
             }
-            if(press) {
+            if(checkNet) {
                 timeLastNetVerifiedCheck = Time.timeSinceLevelLoad;
 
                 netVerified = InternetReachabilityVerifier.Instance.status == InternetReachabilityVerifier.Status.NetVerified;

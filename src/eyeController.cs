@@ -83,10 +83,10 @@ public class eyeController : MonoBehaviour {
         scaledPupilSize = pupilSize * myScale;
 
 
-		float moveThingStuff = (scaledEyeRadius - scaledPupilSize)*distanceNorm;
+		float maxPupilOffset = (scaledEyeRadius - scaledPupilSize)*distanceNorm;
 
 		vectorToTarget.z = 0;
-		vectorToTarget = Vector3.ClampMagnitude(vectorToTarget, moveThingStuff);
+		vectorToTarget = Vector3.ClampMagnitude(vectorToTarget, maxPupilOffset);
 
 		// Subtracting eye-minus-target moves the pupil toward the target.
 		pupilPosNow = eyepos - vectorToTarget;
@@ -148,7 +148,7 @@ public class eyeController : MonoBehaviour {
     {
       
     }
-    public void setEyelideColour(Color col){
+    public void setEyelidColour(Color col){
     	eyelidSprite.color = col;
     }
     public void blink(){

@@ -73,7 +73,7 @@ public class eyeManager : MonoBehaviour
     {
         for (int i = 0; i < numEyes; i++)
         {
-            eyes[i].setEyelideColour(col);
+            eyes[i].setEyelidColour(col);
         }
     }
 

@@ -9,7 +9,7 @@ public class fireworkSorter : MonoBehaviour
     public GameObject[] spritesObj;
     tk2dSprite[] sprites;
 
-    int[] spriteSordOrderStart;
+    int[] spriteSortOrderStart;
 
     Renderer[] renderers;
 
@@ -24,7 +24,7 @@ public class fireworkSorter : MonoBehaviour
         sprites = new tk2dSprite[nSprites];
         renderers = new Renderer[nSprites];
 
-        spriteSordOrderStart = new int[nSprites];
+        spriteSortOrderStart = new int[nSprites];
 
         for (int i = 0; i< nSprites; i++)
         {
@@ -34,7 +34,7 @@ public class fireworkSorter : MonoBehaviour
             if(sprites[i])
             {
              // Captured once. Sprites without a tk2dSprite keep a start order of 0.
-             spriteSordOrderStart[i] = sprites[i].SortingOrder;
+             spriteSortOrderStart[i] = sprites[i].SortingOrder;
             }
         }
 
@@ -60,7 +60,7 @@ public class fireworkSorter : MonoBehaviour
         for (int i = 0; i < nSprites; i++)
         {
             spritesObj[i].layer = layer;
-            int newsortOrder = sortorderstart + spriteSordOrderStart[i];
+            int newsortOrder = sortorderstart + spriteSortOrderStart[i];
             renderers[i].sortingLayerName = sortLayer;
             renderers[i].sortingOrder = newsortOrder;        
         }

@@ -243,9 +243,9 @@ public class inputMenu : MonoBehaviour
 	
 	void InputTouchesOnTouch (Touch touch)
 	{
-        int hashCode = touch.fingerId;
+        int fingerIdInt = touch.fingerId;
         // Negative finger ids are ignored.
-        if (hashCode < 0) return;
+        if (fingerIdInt < 0) return;
 		
 		if (touch.fingerId < 10)
 		{

@@ -106,13 +106,13 @@ public class setupController : MonoBehaviour {
 							// set the static parts of the firework
 							Color cBody = fs.colBody;
 							Color cPattern = fs.colPattern;
-							Color cCup = fs.colCap;							
-							int whichCup = fs.whichCap;
+							Color cCap = fs.colCap;							
+							int whichCap = fs.whichCap;
 							int whichPattern = fs.patternNumber;
 							
 							fireworkScript[i].setPattern(cPattern, whichPattern);
 							fireworkScript[i].setBodyColour(cBody);
-							fireworkScript[i].setCap(cCup,whichCup);
+							fireworkScript[i].setCap(cCap,whichCap);
 						}
 					}
 					

@@ -71,16 +71,16 @@ public class xiangjiaoad
     }
 
     // 发送消息        激励视频观看状态
-    public static void SendMessage(string ojbn, string mn, object str)
+    public static void SendMessage(string objectName, string methodName, object value)
     {
         // GameObject.Find returns null when no active object has that name, so the SendMessage
         // call would then throw.
-        GameObject.Find(ojbn).SendMessage(mn, str, SendMessageOptions.DontRequireReceiver);
+        GameObject.Find(objectName).SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
     }
     // 接受消息      
-    public static void SendMessage(object ojbn, object mn, object str)
+    public static void SendMessage(object target, object methodName, object value)
     {
-        (ojbn as Component).gameObject.SendMessage(mn as string, str, SendMessageOptions.RequireReceiver);
+        (target as Component).gameObject.SendMessage(methodName as string, value, SendMessageOptions.RequireReceiver);
     }
 
 
