@@ -225,7 +225,7 @@ public class setupController : MonoBehaviour {
 	}
 	
 	public void hideAllDelete() {
-		for (int i=0; i<5; i++) {
+		for (int i=0; i<nFireworks; i++) {
 			buttonDelete[i].SetActive(false);
 		}
 		whichFireworkToDelete = 0;
