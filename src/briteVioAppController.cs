@@ -4,26 +4,22 @@ public class briteVioAppController : MonoBehaviour
 {
     public static string getLanguage()
     {
-        string language = string.Empty; 
-        return language;
+        return string.Empty;
     }
 
 
     public static bool canOpenApp(string scheme)
     {
-        bool success = false;
-        return success;
+        return false;
     }
 
     public static bool isGuidedAccessEnabled()
     {
-        bool success = false;
-        return success;
+        return false;
     }
 
     public static bool SetAudioCategoryPlayback()
     {
-        bool success = false;
-        return success;
+        return false;
     }
 }
